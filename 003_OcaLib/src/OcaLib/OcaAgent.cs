@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+
+namespace OcaLib
+{
+    public enum ocaMessageTypes {
+            Command,
+            CommandResponseRequired,
+            Notification,
+            Response,
+            KeepAlive
+        }
+
+    public abstract class OcaAgent : OcaRoot
+    {
+        protected const UInt32 COMMAND_SIZE_WITHOUT_PARAMETER = 17;
+
+        public OcaAgent(ref Ocp1Manager networkManager) : base(ref networkManager)
+        {
+        }
+
+        public override UInt16 getDefinitionLevel()
+        {
+            return (UInt16)(base.getDefinitionLevel() + 1);
+        }
+
+        public virtual void beginGetValue(UInt32 methodIndex)
+        {
+            ocaMarshalCommandResponseRequired(null, 0, methodIndex);
+        }
+
+        protected virtual void beginSetValue(byte[] buf, UInt32 size, UInt32 methodIndex)
+        {
+        }
+
+        // The below fields and method are related to monitoring functionality or subscriptions in OCA
+
+        // it orders the device (in this case the Matrix 1.0k DSP) to send notification to this controller 
+        // whenever the OCA Gain value changes 
+        public void addToMonitoring(bool addSub)
+        {
+            // typical OCP.1 protocol only allows for one reply per handle
+            uint handle = NetworkManager.newHandle();
+            // here we tie the handle to the OCA object so on processing the reply we can relate them together
+            NetworkManager.ocaHandleObjects[handle] = this;
+            // we also tie the method to be invoked on processing the incoming notification
+            NetworkManager.ocaHandleCallbacks[handle] = new ocaCallback(endGetValue);
+
+            if (!NetworkManager.ocaObjectOnos.ContainsKey(this.ono()))
+            {
+                NetworkManager.ocaObjectOnos[this.ono()] = this;
+            }
+
+            // size of command (i.e. parameter count + paramater size(4)+ method id (2)+ targetid (4) + ParamterCount + flag value (1(addSubscription) or 2(removeSubscription))) 
+            uint size = 42;
+
+            // response reply
+            List<byte> buff = new List<byte>();
+
+            // add the command response required header to the command before sending to device
+            buff.AddRange(NetworkManager.ocaMarshalMessageHeader(ocaMessageTypes.CommandResponseRequired, size));
+            // 5 indicates Command Response Required message type
+            byte messageType = 5;
+
+            // confirm the size (OCP protocol level)
+            uint pduSize = 4;
+
+            ushort methodLevel = 3;
+            ushort methodIndex = 2;
+            if (addSub)
+            {
+                methodIndex = 1;
+            }
+
+            buff.AddRange(Utility.uintToByte(size));
+            buff.AddRange(Utility.uintToByte(handle));
+            buff.AddRange(Utility.uintToByte(pduSize));
+            buff.AddRange(Utility.uintToByte(methodLevel));
+            buff.AddRange(Utility.uintToByte(methodIndex));
+            buff.Add(messageType);
+
+            ushort paramCount = 1;
+
+            // flag is continuePreviousEvents
+            ushort flag = 1;
+
+            buff.AddRange(Utility.uintToByte(ono()));
+            buff.AddRange(Utility.uintToByte(paramCount));
+            buff.AddRange(Utility.uintToByte(flag));
+
+            uint ObaFunctionId = 0x2522; // Obaq.SubscriptionManager.CmdHandleEventSubscriptionMethodId;
+            buff.AddRange(Utility.uintToByte(ObaFunctionId));
+
+            methodLevel = 3;
+            methodIndex = 2;
+            if (addSub)
+            {
+                methodIndex = 1;
+            }
+
+            buff.AddRange(Utility.uintToByte(methodLevel));
+            buff.AddRange(Utility.uintToByte(methodIndex));
+
+            ushort param = 0;
+            byte indicatesAnIpAddress = 1;
+            ushort pduSize2 = 4;
+            uint ipAddr = 0;
+
+            buff.AddRange(Utility.uintToByte(param));
+            buff.Add(indicatesAnIpAddress);
+            buff.AddRange(Utility.uintToByte(pduSize2));
+            buff.AddRange(Utility.uintToByte(ipAddr));
+
+            NetworkManager.sendOcpMsg(buff.ToArray());
+        }
+
+        public virtual void ocaMarshalCommandResponseRequired(byte[] newValue, Int32 newValueLength, uint methodIndex) { }
+    }
+}
