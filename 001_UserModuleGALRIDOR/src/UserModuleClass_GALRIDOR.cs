@@ -280,7 +280,7 @@ namespace UserModule_GALRIDOR
                         DXCLIENT.ReadInputMonitoringAnalogErr(i);
                         DXCLIENT.MonitorInputMonitoringAnalogErr(i, 1);
                         // Digital
-                        DXCLIENT.ReadInputMonitoringDigital(i);
+                        DXCLIENT.ReadInputMonitoringDigitalErr(i);
                         DXCLIENT.MonitorInputMonitoringDigitalErr(i, 1);
                     }
                 }

@@ -29,6 +29,14 @@ namespace OcaLib
             ocaMarshalCommandResponseRequired(null, 0, methodIndex);
         }
 
+        /// <summary>
+        /// Sends the class's Get method, index 1 at its own definition level.
+        /// </summary>
+        public void beginGetValue()
+        {
+            beginGetValue(1);
+        }
+
         protected virtual void beginSetValue(byte[] buf, UInt32 size, UInt32 methodIndex)
         {
         }
@@ -114,6 +122,29 @@ namespace OcaLib
             NetworkManager.sendOcpMsg(buff.ToArray());
         }
 
-        public virtual void ocaMarshalCommandResponseRequired(byte[] newValue, Int32 newValueLength, uint methodIndex) { }
+        public virtual void ocaMarshalCommandResponseRequired(byte[] newValue, Int32 newValueLength, uint methodIndex)
+        {
+            // the handle ties the response to this object's endGetValue
+            uint handle = NetworkManager.newHandle();
+            NetworkManager.ocaHandleObjects[handle] = this;
+            NetworkManager.ocaHandleCallbacks[handle] = new ocaCallback(endGetValue);
+
+            UInt32 size = (UInt32)(COMMAND_SIZE_WITHOUT_PARAMETER + newValueLength);
+            List<byte> buff = new List<byte>();
+            buff.AddRange(NetworkManager.ocaMarshalMessageHeader(ocaMessageTypes.CommandResponseRequired, size));
+            buff.AddRange(Utility.uintToByte(size));
+            buff.AddRange(Utility.uintToByte(handle));
+            buff.AddRange(Utility.uintToByte(ono()));
+            buff.AddRange(Utility.uintToByte(getDefinitionLevel()));
+            buff.AddRange(Utility.uintToByte((ushort)methodIndex));
+            // the number of parameters: none for a Get, the one value for a Set
+            buff.Add((byte)(newValue == null ? 0 : 1));
+            if (newValue != null)
+            {
+                buff.AddRange(newValue);
+            }
+
+            NetworkManager.sendOcpMsg(buff.ToArray());
+        }
     }
 }

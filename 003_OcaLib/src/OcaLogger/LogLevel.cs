@@ -10,6 +10,9 @@ namespace OcaLogger
 		ERROR = 1,
 		WARNING = 2,
 		INFO = 3,
-		DEBUG = 4
+		DEBUG = 4,
+		Error = ERROR,
+		Normal = INFO,
+		Debug = DEBUG
 	}
 }
