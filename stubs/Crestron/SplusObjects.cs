@@ -279,14 +279,19 @@ namespace Crestron.Logos.SplusObjects
         }
     }
 
-    public class DigitalOutput
+    /// <summary>
+    /// A digital or analog output: reports each change of its value.
+    /// </summary>
+    public abstract class UShortOutput
     {
+        private readonly string m_kind;
         private readonly uint m_join;
         private readonly SplusObject m_owner;
         private ushort m_value;
 
-        public DigitalOutput(uint join, SplusObject owner)
+        protected UShortOutput(string kind, uint join, SplusObject owner)
         {
+            m_kind = kind;
             m_join = join;
             m_owner = owner;
         }
@@ -298,32 +303,22 @@ namespace Crestron.Logos.SplusObjects
             {
                 if (value == m_value) return;
                 m_value = value;
-                m_owner.ReportOutput("DO", m_join, value.ToString());
+                m_owner.ReportOutput(m_kind, m_join, value.ToString());
             }
         }
     }
 
-    public class AnalogOutput
+    public class DigitalOutput : UShortOutput
     {
-        private readonly uint m_join;
-        private readonly SplusObject m_owner;
-        private ushort m_value;
-
-        public AnalogOutput(uint join, SplusObject owner)
+        public DigitalOutput(uint join, SplusObject owner) : base("DO", join, owner)
         {
-            m_join = join;
-            m_owner = owner;
         }
+    }
 
-        public ushort Value
+    public class AnalogOutput : UShortOutput
+    {
+        public AnalogOutput(uint join, SplusObject owner) : base("AO", join, owner)
         {
-            get { return m_value; }
-            set
-            {
-                if (value == m_value) return;
-                m_value = value;
-                m_owner.ReportOutput("AO", m_join, value.ToString());
-            }
         }
     }
 
