@@ -1,5 +1,8 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using AmplifierStandIn;
 using Oca_Device_Ono;
 using Oca_Dx_Control;
@@ -45,6 +48,36 @@ namespace Tests
             {
                 device.TcpConnect(0);
                 amplifier.Stop();
+            }
+        }
+
+        [Fact]
+        public void KeepAliveStopsOnceItDropsAnUnansweredLink()
+        {
+            TcpListener silent = new TcpListener(IPAddress.Loopback, 30013);
+            silent.Start();
+            ConcurrentDictionary<string, ushort> seen = new ConcurrentDictionary<string, ushort>();
+            int pulses = 0;
+            ocaDxDevice device = new ocaDxDevice();
+            try
+            {
+                device.IpAddress = "127.0.0.1";
+                device.initialize();
+                device.OnConnect = value => seen["connect"] = value;
+                device.OnKeepAllive = value => Interlocked.Increment(ref pulses);
+                device.TcpConnect(1);
+                Panel.Until(() => seen.GetValueOrDefault("connect") == 1, 10, "connect");
+
+                device.KeepAlive(1);
+                Panel.Until(() => seen.GetValueOrDefault("connect") == 0, 30, "drop");
+                Assert.Equal(5, pulses);
+                Thread.Sleep(6000);
+                Assert.Equal(5, pulses);
+            }
+            finally
+            {
+                device.TcpConnect(0);
+                silent.Stop();
             }
         }
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
 using AmplifierStandIn;
@@ -85,6 +87,12 @@ namespace Tests
             Thread.Sleep(1000);
             Assert.Null(panel["DO 1"]);
 
+            Amplifier amplifier = StartAmplifier();
+            panel.WaitFor("DO 1", "1", 12);
+
+            // an amplifier that goes away is noticed without keep-alive, and retried
+            amplifier.Stop();
+            panel.WaitFor("DO 1", "0", 3);
             StartAmplifier();
             panel.WaitFor("DO 1", "1", 12);
         }
@@ -247,16 +255,22 @@ namespace Tests
         [Fact]
         public void KeepAlivePulsesAndDropsAnUnansweredLink()
         {
-            Amplifier amplifier = StartAmplifier();
-            Panel panel = Load(Panel.Defaults.Replace("14=0", "14=1"));
-            panel.Connect();
-            panel.WaitFor("DO 5", "1", 10);
-            panel.WaitFor("DO 5", "0", 4);
-
-            amplifier.Stop();
-            panel.WaitFor("DO 1", "0", 35);
-            StartAmplifier();
-            panel.WaitFor("DO 1", "1", 12);
+            // an amplifier that takes the link but never answers
+            TcpListener silent = new TcpListener(IPAddress.Loopback, 30013);
+            silent.Start();
+            try
+            {
+                Panel panel = Load(Panel.Defaults.Replace("14=0", "14=1"));
+                panel.Connect();
+                panel.WaitFor("DO 5", "1", 10);
+                panel.WaitFor("DO 5", "0", 4);
+                panel.WaitFor("DO 1", "0", 30);
+                panel.WaitFor("DO 1", "1", 12);
+            }
+            finally
+            {
+                silent.Stop();
+            }
         }
 
         [Fact]

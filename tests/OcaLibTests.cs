@@ -112,6 +112,17 @@ namespace Tests
         }
 
         [Fact]
+        public void AZeroPresetReplyAndANullNameAreLeftAlone()
+        {
+            LorbelioAmpPreset preset = new LorbelioAmpPreset(ref m_manager);
+            preset.endPresetCommand(new byte[] { 0 }, 1, 1);
+            OcaStringActuator name = new OcaStringActuator(ref m_manager);
+            name.setValue(null);
+
+            Assert.Empty(m_sent);
+        }
+
+        [Fact]
         public void KeepAlivesRunOutAfterTheLimitUnlessAnswered()
         {
             m_manager.HeardbeatTimeSec = 5;

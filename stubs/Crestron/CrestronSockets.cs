@@ -12,7 +12,8 @@ namespace Crestron.SimplSharp.CrestronSockets
         SOCKET_STATUS_WAITING,
         SOCKET_STATUS_CONNECTED,
         SOCKET_STATUS_CONNECT_FAILED,
-        SOCKET_STATUS_BROKEN_REMOTELY
+        SOCKET_STATUS_BROKEN_REMOTELY,
+        SOCKET_STATUS_LINK_LOST
     }
 
     public enum SocketErrorCodes

@@ -39,10 +39,10 @@ namespace Oca_Dx_Control
         public signatur_OnKeepAllive OnKeepAllive { get; set; }
       
         /// <summary>
-        /// This lock is static, so it is shared by all instances. Two connections' keep-alive
-        /// cycles can make each other skip a tick.
+        /// This lock belongs to the instance, so other connections' keep-alive cycles don't make
+        /// this one skip a tick.
         /// </summary>
-        private static object m_lock = new object();
+        private object m_lock = new object();
 
         public ocaDxConnection()
         {
@@ -131,6 +131,8 @@ namespace Oca_Dx_Control
                         OnConnect(1);
                     }   
                     break;
+                case SocketStatus.SOCKET_STATUS_BROKEN_REMOTELY:
+                case SocketStatus.SOCKET_STATUS_LINK_LOST:
                 case SocketStatus.SOCKET_STATUS_NO_CONNECT:
                     OcaLogger.Logger.Log(OcaLogger.LogLevel.Debug, "tcpStatusChangedCallback() not connected");
                     if (OnConnect != null)
@@ -221,10 +223,10 @@ namespace Oca_Dx_Control
                 {
                     if (m_client != null)
                     {
-                        SendKeepAlive();
-                        // The CTimer is one-shot here, so it is re-armed after each send to keep
-                        // the cycle running.
+                        // The CTimer is one-shot here, so it is re-armed before each send to keep
+                        // the cycle running; a send that drops the link stops it again.
                         m_timer.Reset(KEEPALIVETIMER);
+                        SendKeepAlive();
                     }
                 }
                 finally

@@ -1383,6 +1383,9 @@ namespace Oca_Dx_Control
             
             m_ampPreset = null;
             m_selectedPreset = null;
+            m_status_PresetModified = null;
+            Array.Clear(m_preset_PresetName, 0, 15);
+            Array.Clear(m_preset_PresetState, 0, 15);
             ono = m_device.GetOno_AmpPresets();
             if (ono != 0)
             {
@@ -1447,9 +1450,6 @@ namespace Oca_Dx_Control
 					m_preset_PresetState[13].BooleanSensorCallback = On_PresetState14;
 					m_preset_PresetState[14].BooleanSensorCallback = On_PresetState15;
                 }
-                // m_status_PresetModified is cleared only when its ono exists, unlike the other
-                // objects in this method. It is left unchanged if the ono is missing, or if no
-                // preset object exists at all.
                 if (m_device.GetOno_Status_PresetModified() != 0)
                 {
                     // When the ono is non-zero the reference is replaced here, so the old instance

@@ -42,7 +42,7 @@ namespace OcaLib
             {
                 size -= PARAMETER_COUNT_SETTER_RECALL;
                 int psize = buf[0];
-                uint count = size / (uint)psize;
+                uint count = psize > 0 ? size / (uint)psize : 0;
 			}
         }
 

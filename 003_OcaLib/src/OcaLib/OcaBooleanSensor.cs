@@ -24,7 +24,7 @@ namespace OcaLib
         public override void endGetValue(byte[] buf, uint size, byte parameterCount)
             {
                 // here does the current state of the switch get captured?
-                if (parameterCount >= 0 && BooleanSensorCallback != null)
+                if (size > 0 && BooleanSensorCallback != null)
                 {
                     // proper on
                     if (buf[0] == 1)

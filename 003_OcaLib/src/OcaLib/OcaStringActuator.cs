@@ -67,9 +67,9 @@ namespace OcaLib
                 setData = new List<byte>();
                 setData.AddRange(size);
                 setData.AddRange(data);
-            }
 
-            beginSetValue(setData.ToArray(), this.PARAMETER_SIZE);
+                beginSetValue(setData.ToArray(), this.PARAMETER_SIZE);
+            }
         }
 
         protected override void beginSetValue(byte[] buf, UInt32 size)
