@@ -67,11 +67,11 @@ namespace OcaLib
 
             // add the command response required header to the command before sending to device
             buff.AddRange(NetworkManager.ocaMarshalMessageHeader(ocaMessageTypes.CommandResponseRequired, size));
-            // 5 indicates Command Response Required message type
-            byte messageType = 5;
+            // the five parameters: event, subscriber, subscriber context, delivery mode, destination
+            byte parameterCount = 5;
 
-            // confirm the size (OCP protocol level)
-            uint pduSize = 4;
+            // the target is the device's subscription manager, object number 4
+            uint subscriptionManagerOno = 4;
 
             ushort methodLevel = 3;
             ushort methodIndex = 2;
@@ -82,19 +82,18 @@ namespace OcaLib
 
             buff.AddRange(Utility.uintToByte(size));
             buff.AddRange(Utility.uintToByte(handle));
-            buff.AddRange(Utility.uintToByte(pduSize));
+            buff.AddRange(Utility.uintToByte(subscriptionManagerOno));
             buff.AddRange(Utility.uintToByte(methodLevel));
             buff.AddRange(Utility.uintToByte(methodIndex));
-            buff.Add(messageType);
+            buff.Add(parameterCount);
 
-            ushort paramCount = 1;
-
-            // flag is continuePreviousEvents
-            ushort flag = 1;
+            // the event is this object's PropertyChanged, event 1.1
+            ushort eventLevel = 1;
+            ushort eventIndex = 1;
 
             buff.AddRange(Utility.uintToByte(ono()));
-            buff.AddRange(Utility.uintToByte(paramCount));
-            buff.AddRange(Utility.uintToByte(flag));
+            buff.AddRange(Utility.uintToByte(eventLevel));
+            buff.AddRange(Utility.uintToByte(eventIndex));
 
             uint ObaFunctionId = 0x2522; // Obaq.SubscriptionManager.CmdHandleEventSubscriptionMethodId;
             buff.AddRange(Utility.uintToByte(ObaFunctionId));
@@ -109,14 +108,14 @@ namespace OcaLib
             buff.AddRange(Utility.uintToByte(methodLevel));
             buff.AddRange(Utility.uintToByte(methodIndex));
 
-            ushort param = 0;
-            byte indicatesAnIpAddress = 1;
-            ushort pduSize2 = 4;
+            ushort contextSize = 0;
+            byte deliveryMode = 1;
+            ushort destinationSize = 4;
             uint ipAddr = 0;
 
-            buff.AddRange(Utility.uintToByte(param));
-            buff.Add(indicatesAnIpAddress);
-            buff.AddRange(Utility.uintToByte(pduSize2));
+            buff.AddRange(Utility.uintToByte(contextSize));
+            buff.Add(deliveryMode);
+            buff.AddRange(Utility.uintToByte(destinationSize));
             buff.AddRange(Utility.uintToByte(ipAddr));
 
             NetworkManager.sendOcpMsg(buff.ToArray());
