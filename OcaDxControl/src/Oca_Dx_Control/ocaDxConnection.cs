@@ -65,8 +65,7 @@ namespace Oca_Dx_Control
 
         public void LoggerEnable()
         {
-            CrestronLogger logg = new CrestronLogger();
-            OcaLogger.Logger.SetLogger(logg);
+            OcaLogger.Logger.SetLogger(new CrestronLogger());
         }
 
         /// <summary>
@@ -120,9 +119,9 @@ namespace Oca_Dx_Control
             return 0;
         }
 
-        public void tcpStatusChangedCallback(TCPClient tcpClient, SocketStatus test)
+        public void tcpStatusChangedCallback(TCPClient tcpClient, SocketStatus status)
         {
-            switch (test)
+            switch (status)
             {
                 case SocketStatus.SOCKET_STATUS_CONNECTED:
                     OcaLogger.Logger.Log(OcaLogger.LogLevel.Debug, "tcpStatusChangedCallback() connected");
@@ -141,7 +140,7 @@ namespace Oca_Dx_Control
                     }   
                     break;
                 default:
-                    OcaLogger.Logger.Log(OcaLogger.LogLevel.Debug, "tcpStatusChangedCallback()" + test.ToString());
+                    OcaLogger.Logger.Log(OcaLogger.LogLevel.Debug, "tcpStatusChangedCallback()" + status.ToString());
                     break;
             }
         }
