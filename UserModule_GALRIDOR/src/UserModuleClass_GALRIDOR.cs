@@ -187,7 +187,7 @@ namespace UserModule_GALRIDOR
         {
             for (ushort i = 1; i <= 15; i++)
             {
-                Print("Monitoring AmpPresets  {0:d}\r\n", (short)i);
+                Print("Monitoring AmpPresets  {0:d}\r\n", i);
 
                 // Reading the names here fills INTERN_PRESET_NAME__DOLLAR__ through the
                 // SP_ONPRESETNAME callbacks. The selected-name outputs look names up in that
@@ -235,7 +235,7 @@ namespace UserModule_GALRIDOR
                 // channel arrays. A larger value would go past those arrays.
                 for (ushort i = 1; i <= ENABLE_CHANNEL_NUMBER; i++)
                 {
-                    Print("Monitoring Enable   {0:d}\r\n", (short)i);
+                    Print("Monitoring Enable   {0:d}\r\n", i);
 
                     // Enable ChannelControl
                     if (ENABLE_CHANNELCONTROL.Value != 0)
@@ -1577,7 +1577,7 @@ namespace UserModule_GALRIDOR
                     // immediately, and SP_ONPOWER later overwrites it with the state the device
                     // reports.
                     POWER_FB.Value = (ushort)(POWER_FB.Value ^ 1);
-                    DXCLIENT.Power((ushort)POWER_FB.Value);
+                    DXCLIENT.Power(POWER_FB.Value);
                 }
                 catch (Exception e)
                 {
@@ -1605,7 +1605,7 @@ namespace UserModule_GALRIDOR
                     // Toggles the mute of the pressed channel only. The other three channels keep
                     // their state.
                     MUTE_FB[i].Value = (ushort)(MUTE_FB[i].Value ^ 1);
-                    DXCLIENT.SetChannelMute(i, (ushort)MUTE_FB[i].Value);
+                    DXCLIENT.SetChannelMute(i, MUTE_FB[i].Value);
                 }
                 catch (Exception e)
                 {
@@ -1670,7 +1670,7 @@ namespace UserModule_GALRIDOR
                     i = Functions.GetLastModifiedArrayIndex(args);
 
                     INPUTMONANALOG_FB[i].Value = (ushort)(INPUTMONANALOG_FB[i].Value ^ 1);
-                    DXCLIENT.EnableInputMonitoringA(i, (ushort)INPUTMONANALOG_FB[i].Value);
+                    DXCLIENT.EnableInputMonitoringA(i, INPUTMONANALOG_FB[i].Value);
                 }
                 catch (Exception e)
                 {
@@ -1696,7 +1696,7 @@ namespace UserModule_GALRIDOR
                     i = Functions.GetLastModifiedArrayIndex(args);
 
                     INPUTMONDIGITAL_FB[i].Value = (ushort)(INPUTMONDIGITAL_FB[i].Value ^ 1);
-                    DXCLIENT.EnableInputMonitoringD(i, (ushort)INPUTMONDIGITAL_FB[i].Value);
+                    DXCLIENT.EnableInputMonitoringD(i, INPUTMONDIGITAL_FB[i].Value);
                 }
                 catch (Exception e)
                 {
@@ -1722,7 +1722,7 @@ namespace UserModule_GALRIDOR
                     i = Functions.GetLastModifiedArrayIndex(args);
 
                     LOADMON_FB[i].Value = (ushort)(LOADMON_FB[i].Value ^ 1);
-                    DXCLIENT.EnableLoadMon(i, (ushort)LOADMON_FB[i].Value);
+                    DXCLIENT.EnableLoadMon(i, LOADMON_FB[i].Value);
                 }
                 catch (Exception e)
                 {
@@ -1814,7 +1814,7 @@ namespace UserModule_GALRIDOR
                     AMPPRESETSELECTED_FB[1].Value = AMPPRESETSELECTED_FB[2].Value;
                     // The name lookup indexes the 16-slot cache, so the selected value must be
                     // between 0 and 15.
-                    AMPPRESETSELECTEDNAME__DOLLAR___FB[1].UpdateValue(INTERN_PRESET_NAME__DOLLAR__[(int)AMPPRESETSELECTED_FB[1].Value]);
+                    AMPPRESETSELECTEDNAME__DOLLAR___FB[1].UpdateValue(INTERN_PRESET_NAME__DOLLAR__[AMPPRESETSELECTED_FB[1].Value]);
 
                     switch (i)
                     {
@@ -1857,7 +1857,7 @@ namespace UserModule_GALRIDOR
                     AMPPRESETSELECTED_FB[i].Value = AMPPRESETSELECT[i].UshortValue;
                     // Like the other lookups, this needs a value from 0 to 15 because the cache
                     // has 16 slots.
-                    AMPPRESETSELECTEDNAME__DOLLAR___FB[i].UpdateValue(INTERN_PRESET_NAME__DOLLAR__[(int)AMPPRESETSELECTED_FB[i].Value]);
+                    AMPPRESETSELECTEDNAME__DOLLAR___FB[i].UpdateValue(INTERN_PRESET_NAME__DOLLAR__[AMPPRESETSELECTED_FB[i].Value]);
 
                     switch (i)
                     {
