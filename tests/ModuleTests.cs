@@ -11,8 +11,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// One test a job, through the module as the processor drives it, against the amplifier
-    /// stand-in on loopback.
+    /// The module's features, each driven through the module as the processor drives it, against
+    /// the amplifier stand-in on loopback.
     /// </summary>
     public class ModuleTests : IDisposable
     {
